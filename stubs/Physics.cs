@@ -84,26 +84,27 @@ namespace UnityEngine
 			foreach (var body in Host.Active().Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
 			{
 				body.velocity.y -= 9.81f * body.gravityScale * 0.02f;
-				Vector3 move = body.velocity * 0.02f, p = (body.target ?? body.transform.position) + move;
+				Vector3 move = body.velocity * 0.02f, from = body.target ?? body.transform.position, p = from + move;
 				body.target = null;
 				var own = body.GetComponent<BoxCollider2D>();
 				bool solid = own != null && own.enabled && !own.isTrigger;
 				foreach (var wall in boxes.Where(w => solid && !w.isTrigger && !HasBody(w)))
 				{
-					Vector2 depth = Depth(p, own.size, wall);
+					Vector2 depth = Depth(p, own.size, wall), before = Depth(from, own.size, wall);
 					if (depth.x <= 0 || depth.y <= 0)
 					{
 						continue;
 					}
-					Vector3 d = p - wall.transform.position;
-					if (depth.x < depth.y)
+					// Back out on the side it came from: across x only when it was already level with the box.
+					Vector3 d = from - wall.transform.position;
+					if (before.y > 0 && (before.x <= 0 || depth.x < depth.y))
 					{
-						p.x += d.x < 0 ? -depth.x : depth.x;
+						p.x = wall.transform.position.x + (d.x < 0 ? -1 : 1) * (own.size.x + wall.size.x) / 2;
 						body.velocity.x = body.velocity.x * d.x < 0 ? 0 : body.velocity.x;
 					}
 					else
 					{
-						p.y += d.y < 0 ? -depth.y : depth.y;
+						p.y = wall.transform.position.y + (d.y < 0 ? -1 : 1) * (own.size.y + wall.size.y) / 2;
 						body.velocity.y = body.velocity.y * d.y < 0 ? 0 : body.velocity.y;
 					}
 				}
