@@ -38,8 +38,10 @@ namespace UnityEngine
 				return;
 			}
 			scene = scenes.Keys.First(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
+			next = null;
 			roots.Clear();
 			timers.Clear();
+			doomed.Clear();
 			Physics2D.touching.Clear();
 			build();
 		}
@@ -105,9 +107,7 @@ namespace UnityEngine
 			released.Clear();
 			if (next != null)
 			{
-				string n = next;
-				next = null;
-				Open(n);
+				Open(next);
 			}
 		}
 

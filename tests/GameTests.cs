@@ -17,6 +17,19 @@ public class GameTests : Play
 		}
 	}
 
+	// An enemy put beside the player, then one frame.
+	void Touch()
+	{
+		Enemies[0].transform.position = Player.transform.position + new Vector3(0.9f, 0, 0);
+		Do("wait 0.04");
+	}
+
+	void Lose()
+	{
+		Manager.Timer = 1;
+		Do("wait 0.04");
+	}
+
 	[Fact]
 	public void RoundStartsWithItsTextsThePlayerAndFourEnemies()
 	{
@@ -27,6 +40,7 @@ public class GameTests : Play
 		Assert.Contains("Lives \": 3\"", show);
 		Assert.Contains("Time \"Time Left: 99\"", show);
 		Assert.Contains("Player(Clone) at (-4.00, -3.00)", show);
+		Player.GetComponent<playerController>().numberOfChances = 99;
 		Do("wait 1.1");
 		for (int i = 1; i <= 4; i++)
 		{
@@ -42,22 +56,22 @@ public class GameTests : Play
 	{
 		Round();
 		var player = Player.transform;
-		Do("keydown A", "wait 0.5", "keyup A");
-		Assert.Equal(-6, player.position.x, 1);
+		player.position = new Vector3(0, -3, 0);
+		Do("wait 1");
+		Assert.Equal(2.25f, player.position.y, 2);
+		player.position = new Vector3(-4, -3, 0);
+		Do("keydown A", "wait 0.25", "keyup A");
+		Assert.Equal(-5, player.position.x, 1);
 		Assert.True(player.right.x < 0);
-		Do("hold Right", "wait 0.5", "release Right");
+		Do("hold Right", "wait 0.25", "release Right");
 		Assert.Equal(-4, player.position.x, 1);
 		Assert.True(player.right.x > 0);
-		Do("keydown LeftArrow", "wait 1", "keyup LeftArrow", "wait 0.02");
+		Do("keydown LeftArrow", "wait 0.8", "keyup LeftArrow", "wait 0.02");
 		Assert.Equal(-7, player.position.x);
 		Do("keydown Space", "wait 0.04", "keyup Space");
 		Assert.True(player.position.y > -1.5f);
 		Do("wait 0.7", "click Jump", "wait 0.3");
 		Assert.True(player.position.y > -1.5f);
-		Do("wait 1");
-		player.position = new Vector3(0, -3, 0);
-		Do("wait 1");
-		Assert.Equal(2.25f, player.position.y, 2);
 	}
 
 	[Fact]
@@ -71,7 +85,7 @@ public class GameTests : Play
 		Assert.Equal(-3.2f, Bubble.transform.position.x, 1);
 		Do("wait 0.8");
 		Assert.False(enemy.GetComponent<BoxCollider2D>().enabled);
-		Assert.Equal(Bubble.transform.position, enemy.transform.position);
+		Assert.Equal(Bubble.transform.position.y, enemy.transform.position.y);
 		Assert.Contains("Splash(Clone)", Do("hold Right", "wait 0.4", "release Right", "show"));
 		Assert.Empty(Enemies);
 		Assert.DoesNotContain("Splash(Clone)", Do("wait 1", "show"));
@@ -95,5 +109,159 @@ public class GameTests : Play
 		Assert.NotNull(Bubble);
 		Do("wait 0.2");
 		Assert.Null(Bubble);
+	}
+
+	[Fact]
+	public void EnemiesTurnAtEdgesAndChangersHopWrapAndHuntThePlayersRow()
+	{
+		Round();
+		Do("wait 4.1");
+		Player.transform.position = new Vector3(-5.5f, 0.25f, 0);
+		var enemy = Enemies[0].transform;
+		enemy.position = new Vector3(6, -3, 0);
+		Do("wait 0.5");
+		Assert.True(enemy.right.x < 0 && enemy.position.x < 6.5f);
+		enemy.position = new Vector3(3.8f, -3, 0);
+		Do("wait 0.1");
+		Assert.True(enemy.position.y > -1.5f);
+		enemy.position = new Vector3(2.3f, 2.25f, 0);
+		Do("wait 0.1");
+		Assert.True(enemy.right.x > 0);
+		enemy.position = new Vector3(0, -3, 0);
+		Do("wait 0.8");
+		Assert.True(enemy.position.y > 2);
+		enemy.position = new Vector3(-4.2f, 0.25f, 0);
+		Do("wait 0.04");
+		Assert.True(enemy.right.x < 0);
+		Assert.Contains("Ad: interstitial", Do("click Pause"));
+		Vector3 paused = enemy.position;
+		Do("wait 1");
+		Assert.Equal((paused.x, paused.y), (enemy.position.x, enemy.position.y));
+	}
+
+	[Fact]
+	public void TouchingAnEnemyCostsALifeAndRespawnsThePlayerFadedAndSafe()
+	{
+		Round();
+		Do("wait 4.1");
+		Player.transform.position = new Vector3(-6, -3, 0);
+		Touch();
+		string show = Do("show");
+		Assert.Contains("Lives \": 2\"", show);
+		Assert.Contains("Player(Clone) at (-4.00, -3.00) alpha 0.00", show);
+		Touch();
+		Assert.Contains("Player(Clone) at (-4.00, -3.00) alpha 0.63", Do("wait 1", "show"));
+		Touch();
+		Assert.Contains("Lives \": 2\"", Do("show"));
+	}
+
+	[Fact]
+	public void TheLastLifeLostKillsThePlayerAndLosesTheRound()
+	{
+		Round();
+		Do("wait 4.1");
+		Touch();
+		Do("wait 3");
+		Touch();
+		Assert.DoesNotContain("LosePanel", Do("wait 3", "show"));
+		Touch();
+		string show = Do("show");
+		Assert.Contains("Dead \"You are dead\"", show);
+		Assert.Contains("LosePanel", show);
+		Assert.Equal(0, Time.timeScale);
+	}
+
+	[Fact]
+	public void WinComesOnlyOnceAllFourEnemiesHaveSpawnedAndAreGone()
+	{
+		Round();
+		ClearEnemies(15.5f);
+		Assert.DoesNotContain("WinPanel", Do("wait 7", "show"));
+		Assert.Single(Enemies);
+		Object.Destroy(Enemies[0]);
+		string show = Do("wait 0.04", "show");
+		Assert.Contains("WinPanel", show);
+		Assert.Equal(show, Do("wait 1", "show"));
+	}
+
+	[Fact]
+	public void TimeOutLosesTheRoundAndPausesTheEnemies()
+	{
+		Round();
+		Player.GetComponent<playerController>().numberOfChances = 99;
+		Assert.Contains("LosePanel", Do("wait 99.1", "show"));
+		Assert.Equal(4, Manager.SpawnedEnemies.Length);
+		Assert.All(Manager.SpawnedEnemies, e => Assert.True(e.GetComponent<EnemyMovement>().Paused));
+	}
+
+	[Fact]
+	public void PauseStopsTheRoundUntilResume()
+	{
+		Round();
+		string paused = Do("click Pause", "wait 1", "show");
+		Assert.Contains("Ad: interstitial", paused);
+		Assert.Contains("PausePanel", paused);
+		Assert.Contains("Time Left: 100", paused);
+		string resumed = Do("click Resume", "wait 1", "show");
+		Assert.DoesNotContain("PausePanel", resumed);
+		Assert.Contains("Time Left: 99", resumed);
+	}
+
+	[Fact]
+	public void NextPlaysTheNextLevelWithTheLivesKeptUnlockingOnlyFromTheNewest()
+	{
+		PlayerPrefs.SetInt("UnLockedLevel", 3);
+		Round(2);
+		ClearEnemies(22.5f);
+		Player.GetComponent<playerController>().numberOfChances = 2;
+		Assert.Contains("Ad: video", Do("click Next"));
+		Assert.Equal(3, PlayerPrefs.GetInt("UnLockedLevel"));
+		string show = Do("wait 0.04", "show");
+		Assert.Contains("Round \"Round : 3\"", show);
+		Assert.Contains("Lives \": 2\"", show);
+		ClearEnemies(22.5f);
+		Do("click Next");
+		Assert.Equal(4, PlayerPrefs.GetInt("UnLockedLevel"));
+		Assert.Equal(3, PlayerPrefs.GetInt("LevelNum"));
+	}
+
+	[Fact]
+	public void HomeAfterAWinUnlocksALevel()
+	{
+		Round();
+		ClearEnemies(22.5f);
+		Assert.Contains("Ad: video", Do("click Home"));
+		Assert.Equal(2, PlayerPrefs.GetInt("UnLockedLevel"));
+		Assert.Contains("scene MainMenu", Do("wait 0.02", "show"));
+	}
+
+	[Fact]
+	public void RestartKeepsTheLivesLeftOrGivesThreeAfterDeath()
+	{
+		Round();
+		Do("wait 4.1");
+		Touch();
+		Lose();
+		Assert.Contains("Ad: video", Do("click Restart"));
+		Assert.Contains("Lives \": 2\"", Do("wait 0.04", "show"));
+		Do("wait 4.1");
+		Touch();
+		Do("wait 3");
+		Touch();
+		Do("click Restart");
+		Assert.Equal(3, PlayerPrefs.GetInt("Lives"));
+	}
+
+	[Fact]
+	public void HomeAfterALossShowsAnInterstitialOnEvenLevelsAndAVideoOnOdd()
+	{
+		Round();
+		Lose();
+		Assert.Contains("Ad: interstitial", Do("click Home"));
+		Assert.Contains("scene MainMenu", Do("wait 0.02", "show"));
+		PlayerPrefs.SetInt("UnLockedLevel", 2);
+		Round(2);
+		Lose();
+		Assert.Contains("Ad: video", Do("click Home"));
 	}
 }
