@@ -24,6 +24,15 @@ public class GameTests : Play
 		Do("wait 0.04");
 	}
 
+	// The first enemy, put ahead of the player before it starts hunting.
+	GameObject EnemyAhead()
+	{
+		Round();
+		Do("wait 2.1");
+		Enemies[0].transform.position = new Vector3(-1.5f, -3, 0);
+		return Enemies[0];
+	}
+
 	void Lose()
 	{
 		Manager.Timer = 1;
@@ -77,10 +86,7 @@ public class GameTests : Play
 	[Fact]
 	public void BubbleTrapsAnEnemyAndThePlayerPopsIt()
 	{
-		Round();
-		Do("wait 2.1");
-		var enemy = Enemies[0];
-		enemy.transform.position = new Vector3(-1.5f, -3, 0);
+		var enemy = EnemyAhead();
 		Assert.Contains("Sound: bubble", Do("click Fire", "wait 0.14"));
 		Assert.Equal(-3.2f, Bubble.transform.position.x, 1);
 		Do("wait 0.8");
@@ -94,10 +100,7 @@ public class GameTests : Play
 	[Fact]
 	public void TrappedEnemyBreaksFreeAfterFiveSecondsAndBubblesBurstAtOps()
 	{
-		Round();
-		Do("wait 2.1");
-		var enemy = Enemies[0];
-		enemy.transform.position = new Vector3(-1.5f, -3, 0);
+		var enemy = EnemyAhead();
 		Do("click Fire", "wait 1");
 		Assert.False(enemy.GetComponent<BoxCollider2D>().enabled);
 		Do("wait 5");
