@@ -12,13 +12,14 @@ namespace UnityEngine
 		public string name;
 		internal bool destroyed;
 
-		public static void Destroy(Object obj) => Host.doomed.Add(obj as GameObject ?? ((Component)obj).gameObject);
+		// The scripts destroy only game objects.
+		public static void Destroy(Object obj) => Host.doomed.Add((GameObject)obj);
 
-		// Copies the hierarchy with its components; references into it point at the copy's own parts.
+		// Copies a game object's hierarchy with its components; references into it point at the copy's own parts.
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			var map = new Dictionary<Object, Object>();
-			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+			var source = (GameObject)(Object)original;
 			Transform copy = Copy(source.transform, map);
 			copy.gameObject.name = source.name + "(Clone)";
 			copy.position = position;
