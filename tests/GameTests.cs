@@ -229,13 +229,17 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void HomeAfterAWinUnlocksALevel()
+	public void HomeAfterAWinUnlocksALevelOnlyFromTheNewest()
 	{
 		Round();
 		ClearEnemies(22.5f);
 		Assert.Contains("Ad: video", Do("click Home"));
 		Assert.Equal(2, PlayerPrefs.GetInt("UnLockedLevel"));
 		Assert.Contains("scene MainMenu", Do("wait 0.02", "show"));
+		Round();
+		ClearEnemies(22.5f);
+		Do("click Home");
+		Assert.Equal(2, PlayerPrefs.GetInt("UnLockedLevel"));
 	}
 
 	[Fact]

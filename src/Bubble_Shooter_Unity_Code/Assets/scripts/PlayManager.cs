@@ -177,8 +177,10 @@ public class PlayManager : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("NoAds") == 0) {
 			UnityAdsHelper.ShowAd ();
 		}
-		int Level_UnLock = PlayerPrefs.GetInt ("UnLockedLevel") + 1;
-		PlayerPrefs.SetInt ("UnLockedLevel", Level_UnLock);
+		if (PlayerPrefs.GetInt ("LevelNum") + 1 == PlayerPrefs.GetInt ("UnLockedLevel")) {
+			int Level_UnLock = PlayerPrefs.GetInt ("UnLockedLevel") + 1;
+			PlayerPrefs.SetInt ("UnLockedLevel", Level_UnLock);
+		}
 		loading.gameObject.SetActive (true);
 		SceneManager.LoadScene ("MainMenu");
 	}
