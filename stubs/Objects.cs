@@ -56,8 +56,7 @@ namespace UnityEngine
 			return go.transform;
 		}
 
-		public static Object FindObjectOfType(Type type) => Host.Active().SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+		public static T FindObjectOfType<T>() where T : Object => Host.Active().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 	}
 
 	public sealed class GameObject : Object

@@ -52,8 +52,8 @@ public class PlayManager : MonoBehaviour {
 				PlayerSpawnPoint = Levels [LevelNum].transform.GetChild (i).gameObject;
 			}
 		}
-		CurrentPlayer = Instantiate (players [PlayerPrefs.GetInt ("PlayerNum")], PlayerSpawnPoint.transform.position, PlayerSpawnPoint.transform.rotation) as GameObject;
-		pc = FindObjectOfType (typeof(playerController)) as playerController;
+		CurrentPlayer = Instantiate (players [PlayerPrefs.GetInt ("PlayerNum")], PlayerSpawnPoint.transform.position, PlayerSpawnPoint.transform.rotation);
+		pc = FindObjectOfType<playerController> ();
 		InvokeRepeating ("SpawnEnemies", 2, 5f);
 		round.text = "Round : " + (LevelNum + 1);
 	}
