@@ -270,8 +270,7 @@ public class playerController : MonoBehaviour
 	void Fire()
 	{
 		pm.bubbleaudiosource.PlayOneShot (pm.bubblesound);
-		GameObject bulletClone;
-		bulletClone = Instantiate (FireBubble, FirePoint.transform.position, FirePoint.transform.rotation);
+		Instantiate (FireBubble, FirePoint.transform.position, FirePoint.transform.rotation);
 	}
 	IEnumerator JumpButton()
 	{

@@ -178,8 +178,7 @@ public class PlayManager : MonoBehaviour {
 			UnityAdsHelper.ShowAd ();
 		}
 		if (PlayerPrefs.GetInt ("LevelNum") + 1 == PlayerPrefs.GetInt ("UnLockedLevel")) {
-			int Level_UnLock = PlayerPrefs.GetInt ("UnLockedLevel") + 1;
-			PlayerPrefs.SetInt ("UnLockedLevel", Level_UnLock);
+			PlayerPrefs.SetInt ("UnLockedLevel", PlayerPrefs.GetInt ("UnLockedLevel") + 1);
 		}
 		loading.gameObject.SetActive (true);
 		SceneManager.LoadScene ("MainMenu");
